@@ -1,0 +1,46 @@
+using UnityEngine;
+using UnityEngine.UI;
+public class HomeWorkHandler : MonoBehaviour
+{
+    public Button[] RightButtons, WrongButtons;
+    public Sprite[] RightTexture, WrongTextures;
+    public GameObject Ok_Button, mStudyCanvas;
+    enum Options {Cat, Dog, Owl , Cat_Wrong, Dog_Wrong, Owl_Wrong};
+    /// <summary>
+    /// Values 0 to 2 mark a right answer for that picture; 3 to 5 mark the wrong choice for the
+    /// same picture, indexed as value minus 3. Any other value changes nothing.
+    /// </summary>
+    public void CompareAnswer(int value)
+    {
+        print("value =" + value);
+        if(value == 0 || value == 1 || value == 2)
+        {
+            RightButtons[value].gameObject.GetComponent<Image>().overrideSprite = RightTexture[value];
+            WrongButtons[value].transform.GetComponent<Button>().interactable = false;
+            // Pressing the same right button twice counts twice, so the total can reach 3 without
+            // all three pictures answered.
+            Gameplay_Script_Handler.gsh.options_count += 1;
+        }
+        else if(value == 3 || value == 4 || value == 5)
+        {
+            WrongButtons[value - 3].gameObject.GetComponent<Image>().overrideSprite = WrongTextures[value - 3];
+            print("wrong value =" + value);
+        }
+
+        // Ok appears only when the shared count is exactly 3; a count past 3 never shows it.
+        if(Gameplay_Script_Handler.gsh.options_count == 3)
+           Ok_Button.SetActive(true);
+    } 
+
+    public void Complete_Pressed()
+    {
+        // Same exact-3 rule as above, so a stray extra count blocks completion here too.
+        if(Gameplay_Script_Handler.gsh.options_count == 3)
+        {
+             Gameplay_Script_Handler.gsh.fadeToBlack.SetActive(true);
+            Gameplay_Script_Handler.gsh.level_complete_dailoug(2);
+            mStudyCanvas.SetActive(false);
+        }
+        
+    }
+}
