@@ -162,12 +162,10 @@ public class Gameplay_Script_Handler : MonoBehaviour {
             SoundManager_Script._instance.gameObject.GetComponent<AudioListener> ().enabled = true;
         }
         Debug.Log ("Hide Banner and Log Screen Event Call Sent");
-        // This logs selectedLevel_Prefs as it stands when the call is made, because the field is
-        // only read from PlayerPrefs on the next line.
+        selectedLevel_Prefs = PlayerPrefs.GetInt ("Selected_level", 1);
         CustomAnalytics.logLevelStarted("User started playing : ", selectedLevel_Prefs.ToString());
         
         ConsoliDLL.ConsoliGSSUtills.hideBanner ();
-        selectedLevel_Prefs = PlayerPrefs.GetInt ("Selected_level", 1);
         unlockedLevel_Prefs = PlayerPrefs.GetInt ("unlockLevel", 1);
         // timeScale carries over between scene loads. It is reset here because the pause, fail and
         // complete paths leave it near zero.
@@ -192,7 +190,7 @@ public class Gameplay_Script_Handler : MonoBehaviour {
     }
     /// <summary>
     /// Static, so the value survives a scene reload. Ok_dailoug_pressed sets it back to 0 for every
-    /// level except 4.
+    /// level.
     /// </summary>
     public static int CutSceneNo = 0;
     /// <summary>
@@ -279,7 +277,7 @@ public class Gameplay_Script_Handler : MonoBehaviour {
         // The father is spawned at the current task's child 1 about 0.1 s after this, while the UI
         // below is being restored.
         StartCoroutine(delayedCutscene1());
-        Cut_scene_cams[3].SetActive(false);
+        Cut_scene_cams[5].SetActive(false);
 		thirdPersonControl.transform.GetChild(1).GetChild(2).GetComponent<Image>().raycastTarget = true;
 		thirdPersonControl.transform.GetChild(1).GetChild(2).GetComponent<Image>().enabled = true;
 		Cutscene3.SetActive(false);
@@ -709,9 +707,6 @@ public class Gameplay_Script_Handler : MonoBehaviour {
     {
         taskslider.gameObject.SetActive(true);
     }
-    /// <summary>
-    /// This hides fireSlider, not taskslider, even though Vaccuum_On showed taskslider.
-    /// </summary>
     public void Vaccum_Off()
     {
         if (vaccumbutton.GetComponent<AudioSource>().isPlaying)
@@ -722,7 +717,7 @@ public class Gameplay_Script_Handler : MonoBehaviour {
         {
             VaccumMan.SetActive(false);
             loadThirdPersonControls();
-            fireSlider.gameObject.SetActive(false);
+            taskslider.gameObject.SetActive(false);
         }
     }
     public void Guitar_Off()
@@ -1126,7 +1121,7 @@ public class Gameplay_Script_Handler : MonoBehaviour {
         }
         else if(selectedLevel_Prefs == 4)
         {
-            
+            CutSceneNo = 0;
             StartCoroutine(delayedCutscene4());
         }
         else if (selectedLevel_Prefs == 5)
@@ -1359,11 +1354,12 @@ public class Gameplay_Script_Handler : MonoBehaviour {
             SoundManager_Script._instance.levelFail_Or_CompleteSound(SoundManager_Script._instance.levelComplete);
         }
 
-        // On the first completion of level 3 only the flag is saved, and this method shows no
-        // dialog. On every other completion the complete dialog is shown.
+        // On the first completion of level 3 the rate-us dialog is shown, and not_now_rate then
+        // shows the complete dialog. On every other completion the complete dialog is shown.
         if (PlayerPrefs.GetInt("Selected_level", 1) == 3 && PlayerPrefs.GetInt("rateDialoug_show") != 1)
         {
             PlayerPrefs.SetInt("rateDialoug_show", 1);
+            rate_us_dialoug.SetActive(true);
         }
         else
         {

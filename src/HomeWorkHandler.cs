@@ -17,8 +17,8 @@ public class HomeWorkHandler : MonoBehaviour
         {
             RightButtons[value].gameObject.GetComponent<Image>().overrideSprite = RightTexture[value];
             WrongButtons[value].transform.GetComponent<Button>().interactable = false;
-            // Pressing the same right button twice counts twice, so the total can reach 3 without
-            // all three pictures answered.
+            // The right button stops taking presses too, so each picture counts once.
+            RightButtons[value].interactable = false;
             Gameplay_Script_Handler.gsh.options_count += 1;
         }
         else if(value == 3 || value == 4 || value == 5)

@@ -9,6 +9,7 @@ public class LevelHandler : MonoBehaviour
     public int RemainingTargets;
     public GameObject FighterMom, SimpleMom, policeVehicle, MomControls,vehicleControls,FPSPlayer,FPSControls;
     public bool personLevel,vehicleLevel,shootingLevel,hasTransformButton, hasWeapon, hasCutScene;
+    public GameObject TransformButton;
 
 	// Use this for initialization
 	void OnEnable () 
@@ -97,7 +98,7 @@ public class LevelHandler : MonoBehaviour
     }
     public void ShowTransformationbutton()
     {
-        
+        TransformButton.SetActive(true);
     }
 
     public void StartTransform()
@@ -173,6 +174,7 @@ public class LevelHandler : MonoBehaviour
     }
     public void DisableFightButton()
     {
-        
+        MomControls.transform.GetChild(0).GetChild(2).gameObject.SetActive(false);
+        MomControls.transform.GetChild(0).GetChild(3).gameObject.SetActive(false);
     }
 }

@@ -20,9 +20,8 @@ public class PlantingScenario : MonoBehaviour
             Debug.Log("machutun2");
             RaycastHit hit;
             Vector3 fwd = transform.TransformDirection(Vector3.forward);
-            // Raycast treats the second argument as a direction only, so the hit has no length
-            // limit; rayDistance only sets the length of the debug line below.
-            if (Physics.Raycast(transform.position, fwd * rayDistance, out hit))
+            // The ray reaches rayDistance and no further, as the debug line below shows.
+            if (Physics.Raycast(transform.position, fwd, out hit, rayDistance))
             {
                 Debug.Log(hit.collider.name);
                 Debug.Log("machutun3");

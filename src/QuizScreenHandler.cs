@@ -41,14 +41,14 @@ public class QuizScreenHandler : MonoBehaviour
     private int TotalQuestions;
 
     /// <summary>
-    /// Counters are reset after the first equation is generated, so TotalQuestions counts only the
-    /// questions that follow the first one.
+    /// Counters are reset before the first equation is generated, so TotalQuestions counts the
+    /// first question too.
     /// </summary>
     void Start () {
-        GenerateNewEquation();
         RightAnswerCount = 0;
         WrongAnswerCount = 0;
         TotalQuestions = 0;
+        GenerateNewEquation();
     }
 
     public void GenerateNewEquation()
