@@ -20,8 +20,8 @@ public sealed class GameScene
     public MonoBehaviour[] stalls;
     public GameObject plants;
 
-    /// <summary>Loads the scene as the menu leaves it: the level picked, the levels unlocked and
-    /// the menu's sound manager; the scene then wakes.</summary>
+    /// <summary>Loads the scene, build index 1, as the menu leaves it: the level picked, the
+    /// levels unlocked and the menu's sound manager; the scene then wakes.</summary>
     public static GameScene Load(int selectedLevel, int unlockedLevel = 1)
     {
         Engine.Reset();
@@ -29,6 +29,7 @@ public sealed class GameScene
         PlayerPrefs.SetInt("unlockLevel", unlockedLevel);
         var scene = new GameScene();
         scene.sound = MakeSoundManager();
+        UnityEngine.SceneManagement.SceneManager.LoadScene(1);
         GameObject root = scene.Build();
         root.SetActive(true);
         return scene;
