@@ -7,9 +7,10 @@ using UnityEngine.UI;
 
 public sealed class GameScene
 {
-    // What each level's task 0, 1, 2 mode trigger switches to: c car, w walking, h helicopter,
-    // d dance, - nothing.
-    static readonly string[] Modes = { "", "cw", "c", "", "cwd", "hw", "c", "cw", "c", "hw" };
+    // What each level's task 0, 1, 2 mode trigger switches to: c car, w walking, d dance, -
+    // nothing. Levels 5 and 9 board the helicopter at a pad outside the tasks, since the switch
+    // outlasts the fade that turns the first task, and whatever it holds, off.
+    static readonly string[] Modes = { "", "cw", "c", "", "cwd", "-w", "c", "cw", "c", "-w" };
 
     public Gameplay_Script_Handler gsh;
     public SoundManager_Script sound;
@@ -199,7 +200,9 @@ public sealed class GameScene
         GameObject lv = Make("Level" + level, parent, false);
         Make("CarSpawn", lv).transform.position = new Vector3(level * 100, 0, -5);
         Make("PlayerSpawn", lv).transform.position = new Vector3(level * 100, 0, -10);
-        for (int i = 2; i <= 4; i++) Make("Props" + i, lv);
+        Add<PlayerEntering_Car>(Trigger("HelicopterPad", lv), null).enableHelicopterControl = level == 5 || level == 9;
+        Make("Props3", lv);
+        Make("Props4", lv);
         GameObject tasks = Make("Tasks", lv);
         for (int t = 0; t < 4; t++)
         {
@@ -209,7 +212,6 @@ public sealed class GameScene
             char kind = t < Modes[level].Length ? Modes[level][t] : '-';
             mode.enableCarControls = kind == 'c';
             mode.enableThirdPersonControl = kind == 'w';
-            mode.enableHelicopterControl = kind == 'h';
             mode.enableDanceControl = kind == 'd';
             LevelTaskHandler spot = Add<LevelTaskHandler>(Trigger("Spot", task), null);
             LevelTaskHandler finalSpot = Add<LevelTaskHandler>(Trigger("FinalSpot", task, false), null);
