@@ -329,39 +329,27 @@ public sealed class GameScene
             picker.PurchasingItems[2 * s + 2] = Make(names[s] + "Item2", pickers[s]);
         }
         triggers[4] = Trigger("Checkout", mall, false);
-        var clothes = triggers[0].AddComponent<Shopping3dClothes>();
-        clothes.Clothes2D = pickers[0];
-        clothes.item1 = picker.PurchasingItems[1];
-        clothes.item2 = picker.PurchasingItems[2];
-        clothes.ShoppingScroll = scroll;
-        clothes.BucketSet = bucketSet;
-        clothes.FP = fp;
-        clothes.NextTrigger = triggers[1];
-        var cosmetics = triggers[1].AddComponent<Shopping3dCosmetics>();
-        cosmetics.Cosmetics2D = pickers[1];
-        cosmetics.item1 = picker.PurchasingItems[3];
-        cosmetics.item2 = picker.PurchasingItems[4];
-        cosmetics.ShoppingScroll = scroll;
-        cosmetics.BucketSet = bucketSet;
-        cosmetics.FP = fp;
-        cosmetics.NextTrigger = triggers[2];
-        var grocery = triggers[2].AddComponent<Shopping3dGrocery>();
-        grocery.Grocery2D = pickers[2];
-        grocery.item1 = picker.PurchasingItems[5];
-        grocery.item2 = picker.PurchasingItems[6];
-        grocery.ShoppingScroll = scroll;
-        grocery.BucketSet = bucketSet;
-        grocery.FP = fp;
-        grocery.NextTrigger = triggers[3];
-        var toys = triggers[3].AddComponent<Shopping3dToys>();
-        toys.Toys2D = pickers[3];
-        toys.item1 = picker.PurchasingItems[7];
-        toys.item2 = picker.PurchasingItems[8];
-        toys.ShoppingScroll = scroll;
-        toys.BucketSet = bucketSet;
-        toys.FP = fp;
-        toys.NextTrigger = triggers[4];
-        stalls = new MonoBehaviour[] { clothes, cosmetics, grocery, toys };
+        stalls = new MonoBehaviour[]
+        {
+            triggers[0].AddComponent<Shopping3dClothes>(), triggers[1].AddComponent<Shopping3dCosmetics>(),
+            triggers[2].AddComponent<Shopping3dGrocery>(), triggers[3].AddComponent<Shopping3dToys>()
+        };
+        for (int s = 0; s < 4; s++)
+        {
+            // The stalls' fields share their names but for the picker's, as the inspector lists them.
+            Set(stalls[s], names[s] + "2D", pickers[s]);
+            Set(stalls[s], "item1", picker.PurchasingItems[2 * s + 1]);
+            Set(stalls[s], "item2", picker.PurchasingItems[2 * s + 2]);
+            Set(stalls[s], "ShoppingScroll", scroll);
+            Set(stalls[s], "BucketSet", bucketSet);
+            Set(stalls[s], "FP", fp);
+            Set(stalls[s], "NextTrigger", triggers[s + 1]);
+        }
+    }
+
+    static void Set(object component, string field, object value)
+    {
+        component.GetType().GetField(field).SetValue(component, value);
     }
 
     static GameObject Make(string name, GameObject parent, bool active = true)

@@ -19,6 +19,16 @@ public class MiniGameTests
         return first == right ? q.Option1 : q.Option2;
     }
 
+    /// <summary>The maths panel shown on level 2 and its first question asked.</summary>
+    static GameScene Quiz(int seed)
+    {
+        UnityEngine.Random.InitState(seed);
+        GameScene s = Play.Playing(2);
+        s.gsh.maths_panel.SetActive(true);
+        Engine.Step(0.1f);
+        return s;
+    }
+
     [Fact]
     public void HomeworkCountsEachRightPictureOnceThenCompletes()
     {
@@ -51,11 +61,8 @@ public class MiniGameTests
     [Fact]
     public void QuizWinsOnTheSixthRightAnswer()
     {
-        UnityEngine.Random.InitState(7);
-        GameScene s = Play.Playing(2);
+        GameScene s = Quiz(7);
         QuizScreenHandler q = s.quiz;
-        s.gsh.maths_panel.SetActive(true);
-        Engine.Step(0.1f);
         for (int i = 1; i <= 5; i++)
         {
             Engine.Click(Option(q, true));
@@ -76,11 +83,8 @@ public class MiniGameTests
     [Fact]
     public void QuizFailsOnExactlyTheSecondWrongAnswer()
     {
-        UnityEngine.Random.InitState(11);
-        GameScene s = Play.Playing(2);
+        GameScene s = Quiz(11);
         QuizScreenHandler q = s.quiz;
-        s.gsh.maths_panel.SetActive(true);
-        Engine.Step(0.1f);
         int vibrations = Handheld.vibrations;
         Engine.Click(Option(q, false));
         Assert.True(q.AlertWrong.activeSelf);
