@@ -40,7 +40,6 @@ public sealed class GameScene
     public GameObject Task(int level, int task) { return Level(level).transform.GetChild(5).GetChild(task).gameObject; }
     /// <summary>Child 3 of a task is its mode trigger, 4 its spot, 5 the spot the first one opens.</summary>
     public BoxCollider Trigger(int level, int task, int child) { return Task(level, task).transform.GetChild(child).GetComponent<BoxCollider>(); }
-    public BoxCollider Collider(GameObject go) { return go.GetComponent<BoxCollider>(); }
     public InvectorJoystick Joystick { get { return gsh.thirdPersonControl.transform.GetChild(1).GetChild(2).GetComponent<InvectorJoystick>(); } }
 
     static SoundManager_Script MakeSoundManager()

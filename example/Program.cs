@@ -19,15 +19,15 @@ g.gameObject.SendMessage("Ok_dailoug_pressed");
 Engine.Run(2.5f);
 Show("OK pressed");
 
-Engine.Enter(scene.Collider(g.thirdPersonPlayer_father), scene.Trigger(2, 0, 3));
+Engine.Enter(g.thirdPersonPlayer_father.GetComponent<BoxCollider>(), scene.Trigger(2, 0, 3));
 Engine.Run(3);
 Show("Walked into the car");
 
-Engine.Enter(scene.Collider(g.playerCar), scene.Trigger(2, 1, 4));
+Engine.Enter(g.playerCar.GetComponent<BoxCollider>(), scene.Trigger(2, 1, 4));
 Show("Drove into the task spot");
 g.gameObject.SendMessage("Ok_dailoug_pressedSec");
 
-Engine.Enter(scene.Collider(g.playerCar), scene.Trigger(2, 1, 5));
+Engine.Enter(g.playerCar.GetComponent<BoxCollider>(), scene.Trigger(2, 1, 5));
 Show("Drove into the next spot");
 g.gameObject.SendMessage("Ok_dailoug_pressedSec");
 

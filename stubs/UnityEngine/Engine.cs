@@ -33,7 +33,7 @@ namespace UnityEngine
         static readonly List<Routine> routines = new List<Routine>();
         static readonly List<Invocation> invocations = new List<Invocation>();
         static int frame;
-        internal static double time;
+        static double time;
         const double Epsilon = 1e-6;
 
         /// <summary>One frame of the given length in seconds (scaled by Time.timeScale).</summary>

@@ -11,10 +11,9 @@ namespace UnityEngine
     {
         public static float timeScale = 1;
         public static float deltaTime { get; internal set; }
-        public static float time { get { return (float)Engine.time; } }
     }
 
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum KeyCode { Escape }
 
     public static class Input
     {
@@ -74,8 +73,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public float distance;
-        public Vector3 point;
     }
 
     public static class Physics
@@ -94,7 +91,7 @@ namespace UnityEngine
                     if (enter >= 0 && enter <= best)
                     {
                         best = enter;
-                        hitInfo = new RaycastHit { collider = box, distance = enter, point = origin + dir * enter };
+                        hitInfo = new RaycastHit { collider = box };
                     }
                 }
             return hitInfo.collider != null;
