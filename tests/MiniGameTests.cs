@@ -19,6 +19,12 @@ public class MiniGameTests
         return first == right ? q.Option1 : q.Option2;
     }
 
+    /// <summary>The picker's buttons for items 1 to 8, in order.</summary>
+    static Action[] Picks(Shopping_Mall_Item_Selection p)
+    {
+        return new Action[] { p.OnClickItem1, p.OnClickItem2, p.OnClickItem3, p.OnClickItem4, p.OnClickItem5, p.OnClickItem6, p.OnClickItem7, p.OnClickItem8 };
+    }
+
     /// <summary>The maths panel shown on level 2 and its first question asked.</summary>
     static GameScene Quiz(int seed)
     {
@@ -105,7 +111,7 @@ public class MiniGameTests
         GameScene s = GameScene.Load(2);
         BoxCollider mother = s.gsh.thirdPersonPlayer_Mother.Col();
         Shopping_Mall_Item_Selection p = s.picker;
-        Action[] picks = { p.OnClickItem1, p.OnClickItem2, p.OnClickItem3, p.OnClickItem4, p.OnClickItem5, p.OnClickItem6, p.OnClickItem7, p.OnClickItem8 };
+        Action[] picks = Picks(p);
         s.Joystick.stopMovement = true;
         for (int k = 0; k < 4; k++)
         {
@@ -136,7 +142,7 @@ public class MiniGameTests
         GameScene s = GameScene.Load(2);
         Shopping_Mall_Item_Selection p = s.picker;
         p.gameObject.SetActive(true);
-        Action[] picks = { p.OnClickItem1, p.OnClickItem2, p.OnClickItem3, p.OnClickItem4, p.OnClickItem5, p.OnClickItem6, p.OnClickItem7, p.OnClickItem8 };
+        Action[] picks = Picks(p);
         for (int i = 1; i <= 8; i++)
         {
             Assert.True(p.gameObject.activeSelf);

@@ -65,7 +65,7 @@ namespace UnityEngine
         /// <summary>Frames of frameSeconds each until that much unscaled time has passed.</summary>
         public static void Run(float seconds, float frameSeconds = 0.1f)
         {
-            for (int i = (int)Math.Ceiling(seconds / frameSeconds - Epsilon); i > 0; i--) Step(frameSeconds);
+            Frames((int)Math.Ceiling(seconds / frameSeconds - Epsilon), frameSeconds);
         }
 
         public static void Frames(int count, float frameSeconds = 0.1f)
@@ -136,10 +136,12 @@ namespace UnityEngine
             {
                 if (!(c is MonoBehaviour mb) || mb.destroyed) continue;
                 if (active && !mb.awoken) { mb.awoken = true; Call(mb, "Awake"); }
-                bool run = go.activeInHierarchy && mb.enabled && !mb.destroyed;
+                // Awake may have turned the object off, so its state is read again.
+                bool stillActive = go.activeInHierarchy;
+                bool run = stillActive && mb.enabled && !mb.destroyed;
                 if (run && !mb.running) { mb.running = true; Call(mb, "OnEnable"); }
                 else if (!run && mb.running) mb.running = false;
-                if (!go.activeInHierarchy) StopRoutines(mb, null);
+                if (!stillActive) StopRoutines(mb, null);
             }
             foreach (Transform child in go.transform.children.ToArray()) Refresh(child.gameObject);
         }
