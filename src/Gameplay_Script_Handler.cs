@@ -1231,7 +1231,7 @@ public class Gameplay_Script_Handler : MonoBehaviour {
         {
             gsh.thirdPersonControl.transform.GetChild(1).GetChild(2).GetComponent<InvectorJoystick>().stopMovement = true;
         }
-        StartCoroutine(delayedTimeScaler_Pause());
+        StartCoroutine("delayedTimeScaler_Pause");
         pause_dailoug.SetActive(true);
     }
 
@@ -1259,6 +1259,8 @@ public class Gameplay_Script_Handler : MonoBehaviour {
         {
             gsh.thirdPersonControl.transform.GetChild(1).GetChild(2).GetComponent<InvectorJoystick>().stopMovement = false;
         }
+        // A resume within the 0.5 s wait stops the pending freeze.
+        StopCoroutine("delayedTimeScaler_Pause");
         Time.timeScale = 1;
         pause_dailoug.SetActive(false);
 

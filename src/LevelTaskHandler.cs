@@ -27,8 +27,9 @@ public class LevelTaskHandler : MonoBehaviour
     {
         if(col.transform.CompareTag("Heli") || col.transform.CompareTag("Player"))
         {
-            // Helicopter and player both advance the task once per entry, before the next trigger
-            // or completion.
+            // The first of helicopter or player to enter advances the task, before the next
+            // trigger or completion; the spot then takes no more entries.
+            GetComponent<BoxCollider>().enabled = false;
             Gameplay_Script_Handler.gsh.taskHandler(Gameplay_Script_Handler.gsh.selectedLevel_Prefs);
 
             if(col.gameObject.CompareTag("Heli"))

@@ -42,6 +42,8 @@ public class PlantingScenario : MonoBehaviour
                         {
                             Debug.Log("alcomplete");
                             StartCoroutine(delayedLevelComplete());
+                            // The fire is out, so the spray check stops here.
+                            enabled = false;
                         }
                     }
                 }

@@ -59,7 +59,8 @@ public class ActionTests
         Assert.True((Facing(g.hoseInHand_Person) - toFire).magnitude < 1e-3f);
         Assert.InRange(g.fireSlider.value, 0.4f, 0.6f);
         Assert.True(g.fireSlider.gameObject.activeSelf);
-        Engine.Frames(110);
+        string log = Play.Logged(() => Engine.Frames(110));
+        Assert.Equal(1, Play.Count(log, "alcomplete"));
         Assert.False(g.fireSlider.gameObject.activeSelf);
         Assert.False(g.sprayWater.activeSelf);
         Assert.False(g.gp_1.activeSelf);

@@ -162,6 +162,8 @@ public class LevelFlowTests
         Engine.Enter(g.thirdPersonPlayer_father.Col(), s.Trigger(2, 0, 4));
         Assert.Equal("Secondary objective 4", s.SecondaryText());
         Assert.True(next.activeSelf);
+        Engine.Enter(g.thirdPersonPlayer_father.Col(), s.Trigger(2, 0, 4));
+        Assert.Equal("Secondary objective 4", s.SecondaryText());
         Engine.Step(0.1f);
         Engine.Enter(g.helicopterModel.Col(), next.Col());
         Assert.Equal("Secondary objective 5", s.SecondaryText());
@@ -205,6 +207,11 @@ public class LevelFlowTests
         Assert.False(s.Joystick.stopMovement);
         Assert.True(s.sound.musicSource.isPlaying);
         Assert.False(g.pause_dailoug.activeSelf);
+
+        g.pause_game_play();
+        g.resume_game_play();
+        Engine.Run(0.6f);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]

@@ -17,6 +17,7 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public IEnumerator body;
+            public string name;
             public int wakeFrame;
             public double wakeAt;
             public bool done;
@@ -146,14 +147,14 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children.ToArray()) Refresh(child.gameObject);
         }
 
-        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator body)
+        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator body, string name = null)
         {
             if (!owner.gameObject.activeInHierarchy)
             {
                 Debug.Log("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var r = new Routine { owner = owner, body = body };
+            var r = new Routine { owner = owner, body = body, name = name };
             routines.Add(r);
             Advance(r);
             return new Coroutine();
@@ -166,10 +167,10 @@ namespace UnityEngine
             r.wakeAt = r.body.Current is WaitForSeconds wait ? time + wait.seconds : time;
         }
 
-        internal static void StopRoutines(MonoBehaviour owner, IEnumerator body)
+        internal static void StopRoutines(MonoBehaviour owner, IEnumerator body, string name = null)
         {
             foreach (Routine r in routines)
-                if (r.owner == (object)owner && (body == null || r.body == body)) r.done = true;
+                if (r.owner == (object)owner && (name != null ? r.name == name : body == null || r.body == body)) r.done = true;
         }
 
         internal static void AddInvoke(MonoBehaviour owner, string method, float delay)

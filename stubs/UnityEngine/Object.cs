@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -152,6 +153,14 @@ namespace UnityEngine
         /// <summary>Runs the routine to its first yield now, then on later frames.</summary>
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine); }
         public void StopCoroutine(IEnumerator routine) { Engine.StopRoutines(this, routine); }
+
+        /// <summary>Starts the named coroutine method; StopCoroutine with the same name stops it.</summary>
+        public Coroutine StartCoroutine(string methodName)
+        {
+            var body = (IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null);
+            return Engine.StartRoutine(this, body, methodName);
+        }
+        public void StopCoroutine(string methodName) { Engine.StopRoutines(this, null, methodName); }
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
         public static void print(object message) { Debug.Log(message); }
     }
