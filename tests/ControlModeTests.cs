@@ -105,10 +105,7 @@ public class ControlModeTests
         Assert.False(s.JoystickImage().enabled);
         Engine.Run(2.05f);
         Assert.False(cutscene.activeSelf);
-        Engine.Run(0.8f);
-        Assert.False(g.level_complete.activeSelf);
-        Engine.Run(0.2f);
-        Assert.True(g.level_complete.activeSelf);
+        s.CompletesAfter(0.8f, 0.2f);
     }
 
     [Fact]

@@ -168,10 +168,7 @@ public class LevelFlowTests
         Engine.Enter(g.helicopterModel.Col(), next.Col());
         Assert.Equal("Secondary objective 5", s.SecondaryText());
         Assert.False(g.gp_1.activeSelf);
-        Engine.Run(1.1f);
-        Assert.False(g.level_complete.activeSelf);
-        Engine.Run(0.3f);
-        Assert.True(g.level_complete.activeSelf);
+        s.CompletesAfter(1.1f, 0.3f);
     }
 
     [Fact]
@@ -182,10 +179,7 @@ public class LevelFlowTests
         spot.SetActive(true);
         Engine.Step(0.1f);
         Engine.Enter(s.gsh.thirdPersonPlayer_father.Col(), spot.Col());
-        Engine.Run(2.9f);
-        Assert.False(s.gsh.level_complete.activeSelf);
-        Engine.Run(0.2f);
-        Assert.True(s.gsh.level_complete.activeSelf);
+        s.CompletesAfter(2.9f, 0.2f);
     }
 
     [Fact]
@@ -380,10 +374,7 @@ public class LevelFlowTests
         Assert.False(g.gp_2.activeSelf);
         Engine.Run(1.5f);
         Assert.False(trigger.GetChild(0).gameObject.activeSelf);
-        Engine.Run(0.8f);
-        Assert.False(g.level_complete.activeSelf);
-        Engine.Run(0.2f);
-        Assert.True(g.level_complete.activeSelf);
+        s.CompletesAfter(0.8f, 0.2f);
     }
 
     [Fact]

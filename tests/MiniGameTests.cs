@@ -58,10 +58,7 @@ public class MiniGameTests
         Engine.Click(h.Ok_Button.GetComponent<Button>());
         Assert.False(s.gsh.homework_panel.activeSelf);
         Assert.True(s.gsh.fadeToBlack.activeSelf);
-        Engine.Run(1.9f);
-        Assert.False(s.gsh.level_complete.activeSelf);
-        Engine.Run(0.2f);
-        Assert.True(s.gsh.level_complete.activeSelf);
+        s.CompletesAfter(1.9f, 0.2f);
     }
 
     [Fact]
@@ -80,10 +77,7 @@ public class MiniGameTests
         }
         Engine.Click(Option(q, true));
         Assert.False(s.gsh.maths_panel.activeSelf);
-        Engine.Run(2.9f);
-        Assert.False(s.gsh.level_complete.activeSelf);
-        Engine.Run(0.2f);
-        Assert.True(s.gsh.level_complete.activeSelf);
+        s.CompletesAfter(2.9f, 0.2f);
     }
 
     [Fact]

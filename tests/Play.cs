@@ -38,6 +38,15 @@ static class Play
         return log.ToString();
     }
 
+    /// <summary>The complete dialog is still hidden after the first wait and shown after the second.</summary>
+    public static void CompletesAfter(this GameScene s, float hidden, float shown)
+    {
+        Engine.Run(hidden);
+        Assert.False(s.gsh.level_complete.activeSelf);
+        Engine.Run(shown);
+        Assert.True(s.gsh.level_complete.activeSelf);
+    }
+
     public static int Count(string log, string text) { return Regex.Matches(log, Regex.Escape(text)).Count; }
 
     public static string SecondaryText(this GameScene s) { return s.gsh.secObjective_dailoug.transform.GetChild(0).GetComponent<Text>().text; }
