@@ -232,7 +232,7 @@ public class Gameplay_Script_Handler : MonoBehaviour {
 	[HideInInspector] public int Flip180Count = 0;
 	[HideInInspector] public int BunnyHopCount = 0;
 
-    [SerializeField] public Gameplay_Script_Handler.Stunts stunts;
+    [SerializeField] public Stunts stunts;
 	public controlHub hub;
 
     /// <summary>

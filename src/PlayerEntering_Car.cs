@@ -32,7 +32,7 @@ public class PlayerEntering_Car : MonoBehaviour
         {
             if(col.gameObject.CompareTag("Heli") && col.gameObject.CompareTag("Player"))
             {
-                MonoBehaviour.print("PlayerPlyaerPlyaer");
+                print("PlayerPlyaerPlyaer");
 
             }    
             // Turning off this trigger's own collider makes the switch run only once per trigger.
