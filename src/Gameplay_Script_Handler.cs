@@ -330,9 +330,9 @@ public class Gameplay_Script_Handler : MonoBehaviour {
     /// <summary>
     /// Points the on-screen vehicle arrow at the given transform.
     /// </summary>
-    void setVehicleArrowDestination(Transform temp)
+    void setVehicleArrowDestination(Transform target)
     {
-        vehicleArrow.GetComponent<LookAtTargetController>().Target = temp;
+        vehicleArrow.GetComponent<LookAtTargetController>().Target = target;
     }
     IEnumerator delayedCutscene3()
     {
@@ -950,23 +950,23 @@ public class Gameplay_Script_Handler : MonoBehaviour {
         gp_3.SetActive(true);
     }
 
-    void objective_text(string temp, Text textfield)
+    void objective_text(string text, Text textfield)
     {
         textfield.text = null;
-        StartCoroutine(StartTextAnimation(temp, textfield));
+        StartCoroutine(StartTextAnimation(text, textfield));
     }
-    void smallobjective_text(string temp)
+    void smallobjective_text(string text)
     {
-        small_dailoug.transform.GetChild(0).GetComponent<Text>().text = temp;
+        small_dailoug.transform.GetChild(0).GetComponent<Text>().text = text;
     }
-    void objective_textSec(int temp)
+    void objective_textSec(int secObjectiveNo)
     {
-        secObjective_dailoug.transform.GetChild(0).GetComponent<Text>().text = secObjective[temp];
+        secObjective_dailoug.transform.GetChild(0).GetComponent<Text>().text = secObjective[secObjectiveNo];
     }
-    public void openSecondaryObjective(int temp)
+    public void openSecondaryObjective(int secObjectiveNo)
     {
         secObjective_dailoug.SetActive(true);
-        objective_textSec(temp);
+        objective_textSec(secObjectiveNo);
     }
     public int gameTaskNo = 0;
     public GameObject gameTasks;
@@ -974,11 +974,11 @@ public class Gameplay_Script_Handler : MonoBehaviour {
     /// Adds one character every 0.08 s of scaled time. For example, a 50-character objective takes
     /// about 4 s. An empty string leaves the field blank.
     /// </summary>
-    IEnumerator StartTextAnimation(string temp, Text textfield)
+    IEnumerator StartTextAnimation(string text, Text textfield)
     {
-        for (int i = 0; i < temp.Length; i++)
+        for (int i = 0; i < text.Length; i++)
         {
-            textfield.text = textfield.text + temp[i];
+            textfield.text = textfield.text + text[i];
             yield return new WaitForSeconds(0.08f);
         }
     }

@@ -110,21 +110,21 @@ public class LevelHandler : MonoBehaviour
     {
 
         Gameplay_Script_Handler.gsh.hide_all_game_play_buttons();
-        GameObject temp = SimpleMom.transform.parent.gameObject;
+        GameObject momParent = SimpleMom.transform.parent.gameObject;
         // Raised 0.3 units so the new body does not start inside the ground.
         FighterMom.transform.position = new Vector3(SimpleMom.transform.position.x,SimpleMom.transform.position.y + 0.3f,SimpleMom.transform.position.z);
         FighterMom.transform.rotation = SimpleMom.transform.rotation;
-        temp.transform.GetChild(2).position = SimpleMom.transform.position;
-        temp.transform.GetChild(2).rotation = SimpleMom.transform.rotation;
-        temp.transform.GetChild(2).gameObject.SetActive(true);
+        momParent.transform.GetChild(2).position = SimpleMom.transform.position;
+        momParent.transform.GetChild(2).rotation = SimpleMom.transform.rotation;
+        momParent.transform.GetChild(2).gameObject.SetActive(true);
         Destroy(SimpleMom);
         yield return new WaitForSeconds(1);
         if(SoundManager_Script._instance != null)
         {
         }
-        temp.transform.GetChild(1).GetChild(0).gameObject.SetActive(true);
+        momParent.transform.GetChild(1).GetChild(0).gameObject.SetActive(true);
         yield return new WaitForSeconds(1);
-        temp.transform.GetChild(1).GetChild(1).gameObject.SetActive(true);
+        momParent.transform.GetChild(1).GetChild(1).gameObject.SetActive(true);
         yield return new WaitForSeconds(1.5f);
         yield return new WaitForSeconds(0.1f);
         if(SoundManager_Script._instance != null)
@@ -132,10 +132,10 @@ public class LevelHandler : MonoBehaviour
         }
         // Child 1 is destroyed after its effects play, so running this twice hits a different
         // child and SimpleMom, already destroyed.
-        Destroy(temp.transform.GetChild(1).gameObject);
+        Destroy(momParent.transform.GetChild(1).gameObject);
         // The copy is made from FighterMom; the original stays where it was placed.
         GameObject supMom = Instantiate(FighterMom);
-        supMom.transform.parent = temp.transform;
+        supMom.transform.parent = momParent.transform;
         yield return new WaitForSeconds(0.2f);
         if(hasWeapon)
         {
