@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 11 to 14: hose, vacuum and guitar, fire spraying, door, clothes and plants, bike.</summary>
+/// <summary>Hose, vacuum and guitar, fire spraying, door, clothes and plants, bike.</summary>
 public class ActionTests
 {
     static Vector3 Facing(GameObject go) { return go.transform.TransformDirection(Vector3.forward); }

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 5: the mode triggers and the control loaders.</summary>
+/// <summary>The mode triggers and the control loaders.</summary>
 public class ControlModeTests
 {
     [Fact]

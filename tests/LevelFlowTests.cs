@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 to 4 and 6 to 10: a level's start, its tasks and its end.</summary>
+/// <summary>A level's start, its tasks and its end.</summary>
 public class LevelFlowTests
 {
     [Fact]

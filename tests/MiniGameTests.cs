@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 15 to 19: homework, quiz, shopping stalls, mall picker, level modes.</summary>
+/// <summary>Homework, quiz, shopping stalls, mall picker, level modes.</summary>
 public class MiniGameTests
 {
     static string Label(Button option) { return option.transform.GetChild(0).GetComponent<Text>().text; }

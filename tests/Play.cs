@@ -1,4 +1,4 @@
-// Shared steps of the tests: the scene loaded and played as far as a job needs, and the console
+// Shared steps of the tests: the scene loaded and played as far as a test needs, and the console
 // log (where the analytics and ad stand-ins write) read back. The engine stand-in keeps its state
 // in statics, so the tests run one at a time, each from a fresh scene.
 using System;
