@@ -13,7 +13,7 @@ public class HomeWorkHandler : MonoBehaviour
     public void CompareAnswer(int value)
     {
         print("value =" + value);
-        if(value == 0 || value == 1 || value == 2)
+        if(value == (int)Options.Cat || value == (int)Options.Dog || value == (int)Options.Owl)
         {
             RightButtons[value].gameObject.GetComponent<Image>().overrideSprite = RightTexture[value];
             WrongButtons[value].transform.GetComponent<Button>().interactable = false;
@@ -21,9 +21,9 @@ public class HomeWorkHandler : MonoBehaviour
             RightButtons[value].interactable = false;
             Gameplay_Script_Handler.gsh.options_count += 1;
         }
-        else if(value == 3 || value == 4 || value == 5)
+        else if(value == (int)Options.Cat_Wrong || value == (int)Options.Dog_Wrong || value == (int)Options.Owl_Wrong)
         {
-            WrongButtons[value - 3].gameObject.GetComponent<Image>().overrideSprite = WrongTextures[value - 3];
+            WrongButtons[value - (int)Options.Cat_Wrong].gameObject.GetComponent<Image>().overrideSprite = WrongTextures[value - (int)Options.Cat_Wrong];
             print("wrong value =" + value);
         }
 
